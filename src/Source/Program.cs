@@ -38,13 +38,13 @@ namespace MalteseG2P
             char[] lineSeparators = null;
             int maxLines = 99999999;
 
-            TextCorpusReader OLA =
+            TextCorpusReader inputCorpus =
                 new TextCorpusReader(
                 docRegEx, dirPath, fileName, searchSubDirsOption, fileReadOption, lineSeparators);
             // read all data
-            OLA.MaxTextChunksToReturn = maxLines;
+            inputCorpus.MaxTextChunksToReturn = maxLines;
 
-            reader.AddCorpus(OLA);
+            reader.AddCorpus(inputCorpus);
 
             Console.WriteLine();
 
